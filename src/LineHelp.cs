@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class LineHelp : MonoBehaviour 
+{
+	
+	/// <summary>
+	/// Empty marker component; it carries no state or behaviour of its own.
+	/// </summary>
+	public void Main () {
+	
+	}
+}
