@@ -123,7 +123,7 @@ public class EnemySpawnLogic : MonoBehaviour
         tempEnemy.transform.name = itemToSpawn.name + "-" + this.GameLogic.enemyNum;
 
 
-        EnemyLogic tempEnemyLogic = (EnemyLogic)tempEnemy.GetComponent("EnemyLogic");
+        EnemyLogic_NoFollower tempEnemyLogic = (EnemyLogic_NoFollower)tempEnemy.GetComponent("EnemyLogic_NoFollower");
 
         // Links the pair both ways so the mover waits for the enemy.
         tempEnemyLogic.target = tempFollow.transform;

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[System.Serializable]
+public class LevelBuilderGUI : MonoBehaviour 
+{
+	public bool showSaveDialog = false;
+	
+	public void Main () 
+	{
+	
+	}
+}
