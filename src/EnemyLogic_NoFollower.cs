@@ -176,9 +176,9 @@ public class EnemyLogic_NoFollower : MonoBehaviour
                 if (myNextWP < GameLogic.newWayPoints.Count - 1)
                     myDist = Vector3.Distance(rigidbody.position, (Vector3)GameLogic.newWayPoints[myNextWP]);
 
-                // && binds tighter than ||, so the timeout alone can advance myNextWP, even past
-                // the end of newWayPoints.
-                if (myDist < 3f && myNextWP < GameLogic.newWayPoints.Count - 1 || timeOffset > timeOffsetLimit)
+                // Reaching the waypoint or the timeout advances myNextWP, never past the last of
+                // newWayPoints.
+                if ((myDist < 3f || timeOffset > timeOffsetLimit) && myNextWP < GameLogic.newWayPoints.Count - 1)
                 {
                     myNextWP++;
                     myCurrentWP++;
