@@ -5,7 +5,7 @@ using Xunit;
 public class BuilderTests : SceneTest
 {
     [Fact]
-    public void J11_WaypointsLabelTheirNumbers()
+    public void WaypointsLabelTheirNumbers()
     {
         Program.Builder();
         Run(0.02f);
@@ -30,7 +30,7 @@ public class BuilderTests : SceneTest
     }
 
     [Fact]
-    public void J12_HoveringAJoinSetsTheHelpText()
+    public void HoveringAJoinSetsTheHelpText()
     {
         LevelBuilderLogic builder = Program.Builder();
         Run(0.02f);
@@ -43,7 +43,7 @@ public class BuilderTests : SceneTest
     }
 
     [Fact]
-    public void J13_MapElementStartsWithItsMarkersHidden()
+    public void MapElementStartsWithItsMarkersHidden()
     {
         Program.Builder();
         var element = (mapElement)GameObject.Find("element").GetComponent("mapElement");
@@ -53,7 +53,7 @@ public class BuilderTests : SceneTest
     }
 
     [Fact]
-    public void J14_BoardSwapsItsMaterialByColour()
+    public void BoardSwapsItsMaterialByColour()
     {
         GameObject board = Program.Make("board", new Vector3());
         Renderer renderer = board.AddComponent<Renderer>();

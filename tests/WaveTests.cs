@@ -56,7 +56,7 @@ public class WaveTests : SceneTest
     static int Count(string name) => Scene.All<Transform>().Count(t => t.name == name);
 
     [Fact]
-    public void J1_SpawnerSendsTheWaveOnTime()
+    public void SpawnerSendsTheWaveOnTime()
     {
         GameLogic logic = Program.Wave(20, 2);
         logic.enemyArmourMultiplier = 2f;
@@ -120,7 +120,7 @@ public class WaveTests : SceneTest
     }
 
     [Fact]
-    public void J2_FollowerWalksThePathAndWaitsForItsEnemy()
+    public void FollowerWalksThePathAndWaitsForItsEnemy()
     {
         Transform enemy = Program.Make("enemy", Program.path[0]).transform;
         EnemyMoveLogic follower = Follower(enemy);
@@ -156,7 +156,7 @@ public class WaveTests : SceneTest
     }
 
     [Fact]
-    public void J3_OldMoverWalksThePathAndLeavesAtTheEnd()
+    public void OldMoverWalksThePathAndLeavesAtTheEnd()
     {
         Quiet();
         var mover = Program.Make("old", Program.path[0]).AddComponent<EnemyMoveLogic_Old>();
@@ -171,7 +171,7 @@ public class WaveTests : SceneTest
     }
 
     [Fact]
-    public void J4_J5_EnemyWalksToTheCoreAndGetsThrough()
+    public void EnemyWalksToTheCoreAndGetsThrough()
     {
         GameLogic logic = Quiet();
         EnemyLogic_NoFollower enemy = Enemy(0, Program.path[0], 2f, true);
@@ -201,7 +201,7 @@ public class WaveTests : SceneTest
     }
 
     [Fact]
-    public void J6_GameOverClearsTheField()
+    public void GameOverClearsTheField()
     {
         GameLogic logic = Quiet();
         EnemyLogic_NoFollower enemy = Enemy(0, Program.path[1]);
@@ -217,7 +217,7 @@ public class WaveTests : SceneTest
     }
 
     [Fact]
-    public void J7_J8_DamageShowsTheBarAndAKillPaysTheBounty()
+    public void DamageShowsTheBarAndAKillPaysTheBounty()
     {
         GameLogic logic = Quiet();
         EnemyLogic_NoFollower enemy = Enemy(0, Program.path[0]);
@@ -261,7 +261,7 @@ public class WaveTests : SceneTest
     }
 
     [Fact]
-    public void J9_TurretAimsAtTheNearestTowerAndFires()
+    public void TurretAimsAtTheNearestTowerAndFires()
     {
         Quiet();
         GameObject far = Program.Make("Far Tower", new Vector3(6, 0, -4));
@@ -291,7 +291,7 @@ public class WaveTests : SceneTest
     }
 
     [Fact]
-    public void J10_SelectedEnemyShowsItsMarker()
+    public void SelectedEnemyShowsItsMarker()
     {
         GameLogic logic = Quiet();
         EnemyLogic_NoFollower enemy = Enemy(0, Program.path[0]);
