@@ -96,8 +96,7 @@ public class EnemyLogic_NoFollower : MonoBehaviour
             // Screen y is flipped because WorldToScreenPoint counts from the bottom and GUI from
             // the top; the 16x4 bar is centred on the enemy.
             Rect pos = new Rect((myScreenPos.x - 8), (Screen.height - myScreenPos.y - 4), 16, 4);
-            Texture2D[] myTextures = myHealthImages;
-            GUI.DrawTexture(pos, myTextures[myHealthValue]);
+            GUI.DrawTexture(pos, myHealthImages[myHealthValue]);
         }
     }
 
@@ -201,10 +200,9 @@ public class EnemyLogic_NoFollower : MonoBehaviour
                 Vector3 dir2 = ((Vector3)GameLogic.newWayPoints[myNextWP] - rigidbody.position).normalized;
                 // Speed scales with remaining distance, so the enemy slows as it nears a waypoint.
                 rigidbody.velocity = dir2 * (mySpeed * myDist);
-                float v = 0.1f;
                 Vector3 pos2 = rigidbody.position;
                 // Pins the body to a fixed height above the ground.
-                pos2.y = v;
+                pos2.y = 0.1f;
                 rigidbody.position = pos2;
 
             }

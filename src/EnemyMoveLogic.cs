@@ -28,11 +28,10 @@ public class EnemyMoveLogic : MonoBehaviour
         {
             currentWP = i;
             float max = Vector3.Distance((Vector3)GameLogic.wayPoints[i], (Vector3)GameLogic.wayPoints[i + 1]);
-            float mu = 0;
 
             // The step is normalised by segment length, so travel speed stays the same on every
             // segment.
-            for (mu = 0; mu < 1; mu += mySpeed * Time.deltaTime / max)
+            for (float mu = 0; mu < 1; mu += mySpeed * Time.deltaTime / max)
             {
                 myStuckTimer = 0f;
                 while (myFollower && Vector3.Distance(transform.position, myFollower.position) > 5)

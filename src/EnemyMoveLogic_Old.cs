@@ -32,10 +32,9 @@ public class EnemyMoveLogic_Old : MonoBehaviour
                 {
                     transform.Translate(relativePos * Time.deltaTime * mySpeed);
 
-                    float v = 0.2f;
                     Vector3 pos = transform.position;
                     // Keeps the unit at a fixed height while it translates.
-                    pos.y = v;
+                    pos.y = 0.2f;
                     transform.position = pos;
                 }
                 else if (currentWP < GameLogic.wayPoints.Count - 1)
