@@ -73,7 +73,7 @@ public class EnemyLogic_NoFollower : MonoBehaviour
 
 
             //UI
-            myHealthValue = (int)(Mathf.Round( ((float)myHealth / (float)myStartHealth) * 10) - 1);
+            myHealthValue = (int)(Mathf.Round( ((float)myHealth / myStartHealth) * 10) - 1);
             mySelection.active = false;
 
 
@@ -137,7 +137,7 @@ public class EnemyLogic_NoFollower : MonoBehaviour
 
                         if (canShoot())
                         {
-                            dynamic shot = Instantiate(myProjectile, myShootFrom.position, myShootFrom.rotation);
+                            Transform shot = (Transform)Instantiate(myProjectile, myShootFrom.position, myShootFrom.rotation);
                             shot.name = "Enemy Projectile";
 
                             // Keeps the new projectile from hitting the enemy that fired it.
@@ -150,12 +150,12 @@ public class EnemyLogic_NoFollower : MonoBehaviour
                 }
                 else if (_name == "Enemy Mech" && activeTarget() && canShoot())
                 {
-                    dynamic shot = Instantiate(myProjectile, myShootFrom.position, myShootFrom.rotation);
+                    Transform shot = (Transform)Instantiate(myProjectile, myShootFrom.position, myShootFrom.rotation);
                     // Only the missile prefab gets the current target handed to it and its
                     // collision with this enemy ignored.
                     if (myProjectile.transform.name == "missileEnemy")
                     {
-                        shot.GetComponent("MissileLogicEnemy").myTarget = myTarget;
+                        ((MissileLogicEnemy)shot.GetComponent("MissileLogicEnemy")).myTarget = myTarget;
                         shot.name = "Enemy Missle";
 
                         Physics.IgnoreCollision(shot.collider, collider);
@@ -234,7 +234,7 @@ public class EnemyLogic_NoFollower : MonoBehaviour
             }
             else
             {
-                myHealthValue = (int)(Mathf.Round( ((float)myHealth / (float)myStartHealth) * 10) - 1);
+                myHealthValue = (int)(Mathf.Round( ((float)myHealth / myStartHealth) * 10) - 1);
                 // Values that round to 0 or below are clamped to 0 so the bar index never goes
                 // negative.
                 if (myHealthValue < 1) myHealthValue = 0;
@@ -261,7 +261,7 @@ public class EnemyLogic_NoFollower : MonoBehaviour
             }
             else
             {
-                myHealthValue = (int)(Mathf.Round( ((float)myHealth / (float)myStartHealth) * 10) - 1);
+                myHealthValue = (int)(Mathf.Round( ((float)myHealth / myStartHealth) * 10) - 1);
                 if (myHealthValue < 1) myHealthValue = 0;
             }
         }
@@ -269,9 +269,9 @@ public class EnemyLogic_NoFollower : MonoBehaviour
 
     public void sendMonies(int val)
     {
-        dynamic shot = Instantiate(myMoney, transform.position, Quaternion.identity);
+        Transform shot = (Transform)Instantiate(myMoney, transform.position, Quaternion.identity);
         // Labels the spawned money popup with the amount earned.
-        shot.gameObject.GetComponent(typeof(TextMesh)).text = "$" + val;
+        ((TextMesh)shot.gameObject.GetComponent(typeof(TextMesh))).text = "$" + val;
     }
 
     public bool canShoot()
@@ -298,7 +298,7 @@ public class EnemyLogic_NoFollower : MonoBehaviour
         {
             if (myTurret)
             {
-                if (Vector3.Distance(myTarget.position, myTurret.transform.position) < (float)_radius)
+                if (Vector3.Distance(myTarget.position, myTurret.transform.position) < _radius)
                     return true;
                 else
                 {
@@ -308,7 +308,7 @@ public class EnemyLogic_NoFollower : MonoBehaviour
             }
             else
             {
-                if (Vector3.Distance(myTarget.position, transform.position) < (float)_radius)
+                if (Vector3.Distance(myTarget.position, transform.position) < _radius)
                     return true;
                 else
                 {
@@ -323,7 +323,7 @@ public class EnemyLogic_NoFollower : MonoBehaviour
             // targetMask.
             float dist = 9999f;
             Transform tempTarget = null;
-            Collider[] hitColliders = Physics.OverlapSphere(transform.position, (float)_radius, targetMask.value);
+            Collider[] hitColliders = Physics.OverlapSphere(transform.position, _radius, targetMask.value);
 
             foreach (Collider c in hitColliders)
             {

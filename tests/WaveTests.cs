@@ -236,7 +236,7 @@ public class WaveTests : SceneTest
         Assert.Equal(20, logic.money);
         Assert.Equal(1, logic.enemiesDestroyed);
         Assert.Equal(1, Tower._kills);
-        var popup = (TextMesh)Scene.All<TextMesh>().Single(t => t.name == "money(Clone)");
+        var popup = Scene.All<TextMesh>().Single(t => t.name == "money(Clone)");
         Assert.Equal("$20", popup.text);
         Assert.Equal(1, Count("explosion(Clone)"));
         Run(0.02f);
@@ -273,7 +273,7 @@ public class WaveTests : SceneTest
         Assert.Same(Tower.transform, tank.myTarget);
         Run(1f);
         Assert.Equal(1, Count("Enemy Projectile"));
-        var missile = (MissileLogicEnemy)Scene.All<MissileLogicEnemy>().Single(m => m.name == "Enemy Missle");
+        var missile = Scene.All<MissileLogicEnemy>().Single(m => m.name == "Enemy Missle");
         Assert.Same(Tower.transform, missile.myTarget);
         Run(1.05f);
         Assert.Equal(2, Count("Enemy Projectile"));
