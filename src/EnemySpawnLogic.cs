@@ -36,9 +36,9 @@ public class EnemySpawnLogic : MonoBehaviour
         nextEnemyCounter = GameLogic.nextEnemyCounter;
         nextEnemyTime = GameLogic.nextEnemyTime;
         mySpawnNumber = GameLogic.numEnemySpawners;
-        // Needs more than two waypoints to aim along the first segment; otherwise spawns face the
-        // default direction.
-        if (GameLogic.wayPoints.Count > 2)
+        // Needs two waypoints to aim along the first segment; otherwise spawns face the default
+        // direction.
+        if (GameLogic.wayPoints.Count > 1)
             lookdir = Quaternion.LookRotation((Vector3)GameLogic.wayPoints[1] - (Vector3)GameLogic.wayPoints[0]);
         else
             lookdir = Quaternion.identity;
